@@ -3,7 +3,8 @@ using UnityEngine;
 public class BulletMovement : MonoBehaviour {	
 	
 	/// <summary>
-	/// move is static, so once any bullet passes its delay every bullet instance moves at once.
+	/// move is static, so once any bullet passes its delay every bullet instance moves at once; each
+	/// new bullet's Start resets it.
 	/// </summary>
 	private static bool move=false;
 	private Vector3 endPoint;
@@ -19,7 +20,7 @@ public class BulletMovement : MonoBehaviour {
 		target=t;
 	}
 	
-	void start(){
+	void Start(){
 		move=false;
 	 	oneTimeFlag=true;
 	}

@@ -45,12 +45,12 @@ public class NPCDamage : MonoBehaviour {
 	}
 	public void ApplyDamage (float damage)
 	{	
-		// Every damage call is bracketed by slow motion, then restored to normal at the end. The
-		// early return for an already-dead NPC skips the reset.
-		Time.timeScale = 0.05f;	
+		// Every damage call on a living NPC is bracketed by slow motion, then restored to normal at
+		// the end. A hit on an already-dead NPC returns before the slow motion is set.
 		if (hitPoints <= 0) {
 			return ;
 		}
+		Time.timeScale = 0.05f;	
 		
 		// Hit points are clamped at 0, so Die is sent only once, on the hit that brings them down.
 		if (hitPoints - damage > 0) {			
@@ -74,11 +74,10 @@ public class NPCDamage : MonoBehaviour {
 	}
 	public void ApplyDamageByCar(float damage)
 	{	
-		Time.timeScale = 0.05f;	
-
 		if (hitPoints <= 0) {
 			return ;
 		}
+		Time.timeScale = 0.05f;	
 		
 		if (hitPoints - damage > 0) {			
 			hitPoints -= damage;
@@ -105,10 +104,10 @@ public class NPCDamage : MonoBehaviour {
 	/// </summary>
 	public void ApplyDamage (float damage, Vector3 attackDir, Vector3 attackerPos, Transform attacker, bool isPlayer)
 	{
-		Time.timeScale = 0.05f;	
 		if (hitPoints <= 0) {
 			return ;
 		}
+		Time.timeScale = 0.05f;	
 		transform.LookAt(attackerPos);
 		if (hitPoints - damage > 0) {			
 			hitPoints -= damage;
