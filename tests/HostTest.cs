@@ -38,6 +38,13 @@ public abstract class HostTest {
 		return printed.ToString();
 	}
 
+	/// <summary>Loads the scene, runs the command and checks the scene it leads to.</summary>
+	protected static void Leads(string scene, string command, string next) {
+		Host.Start(scene);
+		Run(command);
+		Assert.Equal(next, Scene);
+	}
+
 	protected static string Scene { get { return Application.loadedLevelName; } }
 	protected static GameObject Obj(string name) { return Host.Find(name); }
 	protected static bool Shown(string name) { return Obj(name).activeInHierarchy; }

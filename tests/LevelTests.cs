@@ -156,9 +156,7 @@ public class LevelTests : HostTest {
 		Run("click Next");
 		Assert.Equal("Objective", Scene);
 		Assert.Equal(2, Constants.currentLevel);
-		Host.Start("Scene2");
-		Run("click MainMenu");
-		Assert.Equal("Weapon_Selection", Scene);
+		Leads("Scene2", "click MainMenu", "Weapon_Selection");
 		Host.Start("Scene2");
 		Run("send Friendly ApplyDamage", "wait 2.1", "key Escape");
 		Assert.True(Shown("LevelFailedBG"));

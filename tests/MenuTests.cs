@@ -146,12 +146,8 @@ public class MenuTests : HostTest {
 		Assert.Equal(25, Constants.SecondaryWeaponDamage);
 		Assert.Equal(4, Constants.SecondaryWeaponReloadTime);
 		Assert.Equal("Level_Selection", Scene);
-		Host.Start("Weapon_Selection");
-		Run("click OnBackButtonPressed");
-		Assert.Equal("Main_Menu", Scene);
-		Host.Start("Weapon_Selection");
-		Run("key Escape");
-		Assert.Equal("Main_Menu", Scene);
+		Leads("Weapon_Selection", "click OnBackButtonPressed", "Main_Menu");
+		Leads("Weapon_Selection", "key Escape", "Main_Menu");
 	}
 
 	[Fact]
@@ -190,12 +186,8 @@ public class MenuTests : HostTest {
 		Assert.Equal(2, Constants.currentLevel);
 		Run("click Select");
 		Assert.Equal("Objective", Scene);
-		Host.Start("Level_Selection");
-		Run("click Back");
-		Assert.Equal("Weapon_Selection", Scene);
-		Host.Start("Level_Selection");
-		Run("key Escape");
-		Assert.Equal("Weapon_Selection", Scene);
+		Leads("Level_Selection", "click Back", "Weapon_Selection");
+		Leads("Level_Selection", "key Escape", "Weapon_Selection");
 	}
 
 	[Fact]
@@ -212,8 +204,6 @@ public class MenuTests : HostTest {
 		Assert.StartsWith("A SMALL TOWN GANGSTER 'TUCO'", Text("ObjectiveText"));
 		Run("click ok");
 		Assert.Equal("Scene2", Scene);
-		Host.Start("Objective");
-		Run("key Escape");
-		Assert.Equal("Level_Selection", Scene);
+		Leads("Objective", "key Escape", "Level_Selection");
 	}
 }
