@@ -254,15 +254,14 @@ public static class Host {
 		return npc;
 	}
 
-	/// <summary>A guard facing the player's side, patrolling two waypoints 4 units apart.</summary>
+	/// <summary>A guard facing the player's side, patrolling three waypoints 4 units apart.</summary>
 	static void Guard(string name, float x, GameObject player) {
 		GameObject guard = Npc(name, x, 40);
 		guard.transform.rotation = Quaternion.Euler(0, 180, 0);
 		GameObject path = new GameObject(name + "Path");
 		path.transform.position = guard.transform.position;
 		path.AddComponent<PathManager>();
-		Child("Waypoint0", path);
-		Child("Waypoint1", path).transform.position = new Vector3(x, 0, 44);
+		for (int i = 0; i < 3; i++) Child("Waypoint" + i, path).transform.position = new Vector3(x, 0, 40 + 4 * i);
 		guard.AddComponent<hoMove>().path2 = path.GetComponent<PathManager>();
 		NavMeshTarget ai = guard.AddComponent<NavMeshTarget>();
 		ai.PlayerDetectionDistance = 35;

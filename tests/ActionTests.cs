@@ -72,14 +72,14 @@ public class ActionTests : HostTest {
 		Run("move Player 0 0 -30", "wait 6");
 		Assert.True(Get<hoMove>("Guard1").enabled);
 		Assert.False(Get<NavMeshTarget>("Guard1").playerFound);
-		float low = 44, high = 40;
-		for (int i = 0; i < 50; i++) {
+		float low = 48, high = 40;
+		for (int i = 0; i < 90; i++) {
 			Run("wait 0.1");
-			Assert.InRange(guard.position.z, 39.99f, 44.01f);
+			Assert.InRange(guard.position.z, 39.99f, 48.01f);
 			low = System.Math.Min(low, guard.position.z);
 			high = System.Math.Max(high, guard.position.z);
 		}
-		Assert.True(low < 40.1f && high > 43.9f);
+		Assert.True(low < 40.1f && high > 47.9f);
 	}
 
 	[Fact]
