@@ -13,7 +13,7 @@ namespace UnityEngine {
 
 		internal static List<GameObject> objects = new List<GameObject>();
 		static List<Routine> routines = new List<Routine>();
-		static List<KeyValuePair<Object, float>> doomed = new List<KeyValuePair<Object, float>>();
+		static Dictionary<Object, float> doomed = new Dictionary<Object, float>();
 		static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 		static Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		static Dictionary<(Type, string, bool), MethodInfo> methods = new Dictionary<(Type, string, bool), MethodInfo>();
@@ -56,10 +56,10 @@ namespace UnityEngine {
 				else if ((r.wait -= Time.deltaTime) <= 0.0001f) Step(r);
 			}
 			routines.RemoveAll(r => r.done);
-			foreach (var d in doomed.ToArray()) {
-				doomed.Remove(d);
-				if (d.Value - Time.deltaTime <= 0.0001f) Kill(d.Key);
-				else doomed.Add(new KeyValuePair<Object, float>(d.Key, d.Value - Time.deltaTime));
+			foreach (Object o in doomed.Keys.ToArray()) {
+				if ((doomed[o] -= Time.deltaTime) > 0.0001f) continue;
+				doomed.Remove(o);
+				Kill(o);
 			}
 			Triggers();
 			foreach (NavMeshAgent a in Active<NavMeshAgent>()) if (a.enabled) a.Move(Time.deltaTime);
@@ -109,7 +109,7 @@ namespace UnityEngine {
 		}
 
 		internal static void Destroy(Object o, float t) {
-			if (t > 0) doomed.Add(new KeyValuePair<Object, float>(o, t));
+			if (t > 0) doomed[o] = t;
 			else Kill(o);
 		}
 		static void Kill(Object o) {
@@ -133,8 +133,8 @@ namespace UnityEngine {
 				if (!(a.isTrigger || b.isTrigger) || a.gameObject == b.gameObject) continue;
 				if (Vector3.Distance(a.transform.position, b.transform.position) > a.radius + b.radius) touching.Remove((a, b));
 				else if (touching.Add((a, b))) {
-					foreach (MonoBehaviour s in a.gameObject.components.OfType<MonoBehaviour>().ToArray()) Call(s, "OnTriggerEnter", b);
-					foreach (MonoBehaviour s in b.gameObject.components.OfType<MonoBehaviour>().ToArray()) Call(s, "OnTriggerEnter", a);
+					a.SendMessage("OnTriggerEnter", b);
+					b.SendMessage("OnTriggerEnter", a);
 				}
 			}
 		}
