@@ -5,7 +5,7 @@ using UnityEngine;
 public class PathManager : MonoBehaviour { }
 
 public class hoMove : MonoBehaviour {
-	public enum LoopType { loop, pingPong }
+	public enum LoopType { pingPong }
 
 	public PathManager path2;
 	public LoopType looptype = LoopType.pingPong;
@@ -31,10 +31,7 @@ public class hoMove : MonoBehaviour {
 		Vector3 target = path.transform.GetChild(next).position;
 		transform.position = Vector3.MoveTowards(transform.position, target, speed * Time.deltaTime);
 		if (Vector3.Distance(transform.position, target) > 0.01f) return;
-		if (looptype == LoopType.loop) next = (next + 1) % count;
-		else {
-			if (next + step < 0 || next + step >= count) step = -step;
-			next += step;
-		}
+		if (next + step < 0 || next + step >= count) step = -step;
+		next += step;
 	}
 }
