@@ -2,6 +2,7 @@
 // the scripts load, in code, runs frames of 0.02 s, and turns typed commands into the input that
 // Unity would pass to the scripts (button clicks, keys, touches, hits).
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
@@ -14,6 +15,11 @@ public static class Host {
 	public const float FrameTime = 0.02f;
 	static readonly string[] TargetNames = { "ROCKY", "TUCO", "RON", "JESSY", "RUSSEL", "STEVE X", "VICTOR", "DECO", "CREED", "AXE & MAX" };
 	static readonly string[] GunNames = { "RANGER", "HUNTER", "VIPER", "FALCON", "COBRA", "EAGLE", "RAPTOR", "TITAN", "GHOST", "REAPER" };
+	/// <summary>The methods whose buttons the scripts hold and show, hide or disable, with the field of that button.</summary>
+	static readonly Dictionary<string, string> Buttons = new Dictionary<string, string> {
+		{ "OnSelectButtonPressed", "Select" }, { "OnBuyButtonPressed", "Buy" }, { "OnNextButtonPressed", "Next" }, { "OnPrevButtonPressed", "Prev" },
+		{ "upgrade", "upgradeButtons" }, { "ok", "okButton" }, { "skip", "skipButton" }, { "Select", "SelectButton" },
+		{ "EnterVehicle", "EnterVehicleMode" }, { "EnterFPS", "EnterFPSMode" } };
 
 	public static void Main() {
 		Start("Main_Menu");
@@ -35,6 +41,7 @@ public static class Host {
 			Engine.Register("Scene" + level, () => Level(level));
 		}
 		Engine.Load(scene);
+		Engine.Frame(FrameTime);
 	}
 
 	public static void Run(string line) {
@@ -43,10 +50,10 @@ public static class Host {
 			switch (a.Length == 0 ? "" : a[0]) {
 			case "": return;
 			case "click": Click(a[1], a.Length > 2 ? a[2] : null); break;
-			case "key": Engine.Frame(FrameTime, Enum.Parse<KeyCode>(a[1])); return;
-			case "touch": Engine.Frame(FrameTime, KeyCode.None, new Touch { position = new Vector2(F(a[1]), F(a[2])), deltaPosition = new Vector2(F(a[3]), F(a[4])) }); return;
+			case "key": Frame(Enum.Parse<KeyCode>(a[1])); return;
+			case "touch": Frame(KeyCode.None, new Touch { position = new Vector2(F(a[1]), F(a[2])), deltaPosition = new Vector2(F(a[3]), F(a[4])) }); return;
 			case "wait":
-				for (int n = (int)Math.Round(F(a[1]) / FrameTime); n > 0 && !Engine.quit; n--) Engine.Frame(FrameTime);
+				for (int n = (int)Math.Round(F(a[1]) / FrameTime); n > 0 && !Engine.quit; n--) Frame();
 				return;
 			case "send": Find(a[1]).transform.SendMessage(a[2], a.Length > 3 ? (object)F(a[3]) : null); break;
 			case "set":
@@ -59,10 +66,15 @@ public static class Host {
 			case "show": Show(); return;
 			default: Console.WriteLine("Unknown command: " + a[0]); return;
 			}
-			Engine.Frame(FrameTime);
+			Frame();
 		} catch (Exception e) {
 			Console.WriteLine("Error: " + (e.InnerException ?? e).Message);
 		}
+	}
+
+	/// <summary>One frame; when it loads a scene, the new scene's first frame runs too, as it is drawn before the next input.</summary>
+	static void Frame(KeyCode key = KeyCode.None, params Touch[] touches) {
+		if (Engine.Frame(FrameTime, key, touches)) Engine.Frame(FrameTime);
 	}
 
 	static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
@@ -72,12 +84,22 @@ public static class Host {
 		return Engine.Objects.FirstOrDefault(o => o.name == name) ?? throw new ArgumentException("No object named " + name);
 	}
 
-	/// <summary>What a button's OnClick does: calls the public method of that name on a script of the scene.</summary>
+	/// <summary>
+	/// What a button's OnClick does: calls the public method of that name on a script of the scene,
+	/// unless the script holds that button and it is hidden or disabled.
+	/// </summary>
 	static void Click(string method, string number) {
 		foreach (MonoBehaviour s in Engine.Objects.Where(o => o.activeInHierarchy).SelectMany(o => o.GetComponents<MonoBehaviour>()).ToArray()) {
 			MethodInfo m = s.GetType().GetMethods().FirstOrDefault(x => x.Name == method && x.GetParameters().Length == (number == null ? 0 : 1));
 			if (m == null) continue;
-			m.Invoke(s, number == null ? null : new[] { Convert.ChangeType(number, m.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) });
+			object[] args = number == null ? null : new[] { Convert.ChangeType(number, m.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) };
+			object field = Buttons.TryGetValue(method, out string name) ? s.GetType().GetField(name)?.GetValue(s) : null;
+			Button button = field is Button[] row ? row[(int)args[0]] : field as Button;
+			if (button && !(button.gameObject.activeInHierarchy && button.interactable)) {
+				Console.WriteLine("The button " + button.gameObject.name + " is " + (button.gameObject.activeInHierarchy ? "disabled" : "hidden") + ": nothing is pressed");
+				return;
+			}
+			m.Invoke(s, args);
 			return;
 		}
 		Console.WriteLine("Nothing to click: " + method);
@@ -88,6 +110,7 @@ public static class Host {
 		PlayerHeadShot shooter = Engine.Objects.Select(o => o.GetComponent<PlayerHeadShot>()).First(s => s);
 		Vector3 from = shooter.transform.position;
 		Constants.headShotFired = true;
+		Constants.headShots++;
 		shooter.applyHeadShot(new RaycastHit { collider = npc.GetComponent<Collider>() }, damage, (npc.transform.position - from).normalized, from, shooter.transform, true);
 	}
 
@@ -102,8 +125,13 @@ public static class Host {
 			if (o.GetComponent<Camera>()) s += " turned " + o.transform.localEulerAngles;
 			float? hp = o.GetComponent<NPCDamage>()?.hitPoints ?? o.GetComponent<FPSPlayer>()?.hitPoints;
 			if (hp != null) s += " hp " + hp;
+			WeaponBehavior w = o.GetComponent<WeaponBehavior>();
+			if (w && w.haveWeapon) s += " range " + w.range + " damage " + w.damage + " clip " + w.bulletsPerClip + " zoom " + w.zoomFOV + " reload " + w.reloadTime;
+			if (o.GetComponent<Slider>()) s += " value " + o.GetComponent<Slider>().value;
 			Console.WriteLine(s);
 		}
+		if (Engine.Objects.Any(o => o.GetComponent<LevelObjective>()))
+			Console.WriteLine("Kills " + Constants.killsInLevl + ", main kills " + Constants.mainKillsInLevl + ", headshots " + Constants.headShots + ", target completed " + Constants.targetCompleted);
 	}
 
 	static GameObject Child(string name, GameObject parent) {

@@ -146,6 +146,7 @@ public class SceneInputManager : MonoBehaviour
 	public void Restart()
 	{
 		GetComponent<AudioSource>().Play();
+		Time.timeScale = 1;
 		Constants.LoadGameLevel(Constants.currentLevel);
 		Constants.levelCompleted = false;
 		Constants.levelFailed = false;

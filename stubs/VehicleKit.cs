@@ -20,7 +20,7 @@ namespace EVP {
 			car = vehicles[index];
 			car.SetActive(true);
 		}
-		public GameObject getCar() { return car; }
+		public GameObject getCar() { return car ?? vehicles[0]; }
 	}
 
 	public class CarHealth : MonoBehaviour {

@@ -104,10 +104,18 @@ public class ActionTests : HostTest {
 		Assert.Equal(Obj("Player"), Get<bl_MiniMap>("MiniMap").m_Target);
 		Assert.Equal(-1, Constants.vehicleinFront);
 		Assert.False(Shown("EnterVehicleMode"));
-		Run("click EnterVehicle");
+		Assert.Contains("hidden", Run("click EnterVehicle"));
+		Assert.False(Shown("VehicleControls"));
+	}
+
+	[Fact]
+	public void Entering_with_no_car_in_front_switches_the_controls_only() {
+		Host.Start("Scene1");
+		Get<FPSVehicleSwitch>("VehicleSwitch").EnterVehicle();
 		Assert.True(Shown("VehicleControls") && Shown("Player"));
 		Assert.False(Shown("Car"));
 		Assert.Null(Obj("Player").transform.parent);
+		Assert.Equal(Obj("Car"), Get<bl_MiniMap>("MiniMap").m_Target);
 	}
 
 	[Fact]

@@ -39,7 +39,7 @@ public class LevelTests : HostTest {
 	}
 
 	[Fact]
-	public void Kills_complete_the_level_credit_the_reward_and_open_the_next_level() {
+	public void Kills_and_headshots_complete_the_level_credit_the_reward_and_open_the_next_level() {
 		Host.Start("Scene1");
 		NPCDamage guard = Get<NPCDamage>("Guard1");
 		Run("send Guard1 ApplyDamage 60");
@@ -52,7 +52,7 @@ public class LevelTests : HostTest {
 		Assert.True(guard);
 		Run("wait 0.2");
 		Assert.False(guard);
-		Run("send Guard2 ApplyDamage 100", "send Target ApplyDamage 100");
+		Run("headshot Guard2", "wait 7", "send Target ApplyDamage 100");
 		Assert.Equal(1, Constants.mainKillsInLevl);
 		Assert.Equal(4, Get<mainTargetAI>("Target").state);
 		Assert.False(Shown("LevelCompletedBG"));
@@ -62,9 +62,10 @@ public class LevelTests : HostTest {
 		LevelPrizeCalculation prize = Get<LevelPrizeCalculation>("LevelCompletedBG");
 		Assert.Equal("700 $", prize.KillReward.text);
 		Assert.Equal("1000 $", prize.targetKillReward.text);
-		Assert.Equal("1700$", prize.totalReward.text);
-		Assert.Equal(2700, Constants.CurrentBalance);
-		Assert.Equal(2700, PlayerPrefs.GetFloat("CurrentBalance"));
+		Assert.Equal("200 $", prize.headShotReward.text);
+		Assert.Equal("1900$", prize.totalReward.text);
+		Assert.Equal(2900, Constants.CurrentBalance);
+		Assert.Equal(2900, PlayerPrefs.GetFloat("CurrentBalance"));
 		Assert.Equal(2, PlayerPrefs.GetInt("MaxLevel"));
 		Run("wait 2");
 		Assert.False(Shown("LetUSKnowBG"));
@@ -151,7 +152,11 @@ public class LevelTests : HostTest {
 		Assert.Equal(0.4f, Constants.touchSensitivity);
 		Run("click Next");
 		Assert.Equal("Scene1", Scene);
+		Run("key Escape");
 		Assert.Contains("Loaded level Scene1", Run("click Restart"));
+		Run("wait 3.1");
+		Assert.False(Card.panel.gameObject.activeInHierarchy);
+		Assert.Equal("1:57", Text("timeText"));
 		Constants.HighestLevelTobeUnlocked = 2;
 		Run("click Next");
 		Assert.Equal("Objective", Scene);

@@ -1,3 +1,4 @@
+using System.Diagnostics;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -48,6 +49,26 @@ public class MenuTests : HostTest {
 		Assert.Equal(250, Constants.CurrentBalance);
 		Assert.Equal("UNLOCKED", Text("weaponPrice"));
 		Assert.Equal("500", Text("upgradePrice1"));
+	}
+
+	[Fact]
+	public void Progress_is_kept_from_one_run_of_the_game_to_the_next() {
+		Play("click Play\nclick ToggleOnSButtonPress 0\nclick OnBuyButtonPressed\n");
+		string printed = Play("click Play\nclick ToggleOnSButtonPress 0\nshow\n");
+		Assert.DoesNotContain("FirstTime", printed);
+		Assert.Contains("balance 500", printed);
+		Assert.Contains("weaponName \"HUNTER\"", printed);
+		Assert.Contains("weaponPrice \"UNLOCKED\"", printed);
+	}
+
+	/// <summary>One run of the game, as `dotnet run --project example` starts it, in the tests' directory.</summary>
+	static string Play(string input) {
+		Process game = Process.Start(new ProcessStartInfo("dotnet", "Example.dll") { RedirectStandardInput = true, RedirectStandardOutput = true });
+		game.StandardInput.Write(input);
+		game.StandardInput.Close();
+		string printed = game.StandardOutput.ReadToEnd();
+		game.WaitForExit();
+		return printed;
 	}
 
 	[Fact]
@@ -129,6 +150,11 @@ public class MenuTests : HostTest {
 		Run("click upgrade 4");
 		Assert.Equal(1, Get<Image>("upgradeBarImage4").fillAmount);
 		Assert.False(Get<Button>("upgradeButtons4").interactable);
+		PlayerPrefs.SetFloat("GunClipSize0", 10);
+		Host.Start("Weapon_Selection");
+		Assert.Contains("disabled", Run("click upgrade 2"));
+		Assert.Equal(balance - 2000, Constants.CurrentBalance);
+		Assert.Equal(10, PlayerPrefs.GetFloat("GunClipSize0"));
 		Constants.CurrentBalance = 100;
 		Run("click upgrade 0");
 		Assert.True(Shown("outOfCashPanel"));

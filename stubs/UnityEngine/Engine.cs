@@ -3,6 +3,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 
@@ -42,8 +43,8 @@ namespace UnityEngine {
 			foreach (MonoBehaviour s in Scripts()) if (!s.started && Live(s) && s.enabled) { s.started = true; Call(s, "Start"); }
 		}
 
-		/// <summary>One frame of dt seconds, with the key and touches held in it.</summary>
-		public static void Frame(float dt, KeyCode key = KeyCode.None, params Touch[] touches) {
+		/// <summary>One frame of dt seconds, with the key and touches held in it; true when it ended in a scene load.</summary>
+		public static bool Frame(float dt, KeyCode key = KeyCode.None, params Touch[] touches) {
 			frame++;
 			Input.key = key;
 			Input.touches = touches;
@@ -65,11 +66,11 @@ namespace UnityEngine {
 			foreach (NavMeshAgent a in Active<NavMeshAgent>()) if (a.enabled) a.Move(Time.deltaTime);
 			Input.key = KeyCode.None;
 			Input.touches = new Touch[0];
-			if (pending != null) {
-				string p = pending;
-				pending = null;
-				Load(p);
-			}
+			if (pending == null) return false;
+			string p = pending;
+			pending = null;
+			Load(p);
+			return true;
 		}
 
 		internal static IEnumerable<T> Active<T>() {
@@ -176,17 +177,40 @@ namespace UnityEngine {
 		public static void Quit() { Debug.Log("Application.Quit"); Engine.quit = true; }
 	}
 
-	/// <summary>Saved preferences, kept in memory; missing keys give Unity's defaults.</summary>
+	/// <summary>
+	/// Saved preferences, kept from one run to the next in the file PlayerPrefs.txt in the working
+	/// directory: one line a key, with its type and value, tab-separated. Missing keys give Unity's defaults.
+	/// </summary>
 	public static class PlayerPrefs {
-		static Dictionary<string, object> prefs = new Dictionary<string, object>();
+		const string File = "PlayerPrefs.txt";
+		static Dictionary<string, object> saved;
+		static Dictionary<string, object> prefs {
+			get {
+				if (saved != null) return saved;
+				saved = new Dictionary<string, object>();
+				if (!System.IO.File.Exists(File)) return saved;
+				foreach (string[] p in System.IO.File.ReadAllLines(File).Select(l => l.Split('\t', 3)).Where(p => p.Length == 3)) {
+					CultureInfo c = CultureInfo.InvariantCulture;
+					saved[p[0]] = p[1] == "int" ? int.Parse(p[2], c) : p[1] == "float" ? float.Parse(p[2], c) : (object)p[2];
+				}
+				return saved;
+			}
+		}
+		static void Save(string key, object value) {
+			prefs[key] = value;
+			System.IO.File.WriteAllLines(File, prefs.Select(p => p.Key + "\t" + (p.Value is int ? "int" : p.Value is float ? "float" : "string") + "\t" + Convert.ToString(p.Value, CultureInfo.InvariantCulture)));
+		}
 		public static int GetInt(string key, int defaultValue = 0) { return prefs.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
 		public static float GetFloat(string key, float defaultValue = 0) { return prefs.TryGetValue(key, out object v) && v is float f ? f : defaultValue; }
 		public static string GetString(string key, string defaultValue = "") { return prefs.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
-		public static void SetInt(string key, int value) { prefs[key] = value; }
-		public static void SetFloat(string key, float value) { prefs[key] = value; }
-		public static void SetString(string key, string value) { prefs[key] = value; }
+		public static void SetInt(string key, int value) { Save(key, value); }
+		public static void SetFloat(string key, float value) { Save(key, value); }
+		public static void SetString(string key, string value) { Save(key, value); }
 		public static bool HasKey(string key) { return prefs.ContainsKey(key); }
-		public static void DeleteAll() { prefs.Clear(); }
+		public static void DeleteAll() {
+			prefs.Clear();
+			System.IO.File.WriteAllText(File, "");
+		}
 	}
 
 	public static class Debug {
