@@ -94,8 +94,8 @@ public class Guns : MonoBehaviour {
 	
 	public void loadPrefs(){
 		// gunID must already be set before loading, because it builds the key it reads.
-		gunID = PlayerPrefs.GetInt("gunID"+gunID.ToString());
-		gunName = PlayerPrefs.GetString("gunName"+gunID.ToString());
+		gunID = PlayerPrefs.GetInt("gunID"+gunID.ToString(),gunID);
+		gunName = PlayerPrefs.GetString("gunName"+gunID.ToString(),gunName);
 		int temp = PlayerPrefs.GetInt("gunStatus"+gunID.ToString());
 		if(temp == 1){
 			unlocked = true;

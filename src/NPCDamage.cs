@@ -39,7 +39,7 @@ public class NPCDamage : MonoBehaviour {
 		anim = GetComponent<Animation>();
 	}
 	IEnumerator RemoveDeadBody(){
-		yield return new WaitForSeconds(15.0f);
+		yield return new WaitForSeconds(bodyStayTime);
 		Destroy(this.gameObject);
 		Time.timeScale = 1.0f;
 	}
@@ -163,8 +163,8 @@ public class NPCDamage : MonoBehaviour {
 		Time.timeScale = 1.0f;
 		Constants.showEffect = true;
 
-		// The body is removed after 15 seconds; bodyStayTime and removeBody are not read here.
-		StartCoroutine(RemoveDeadBody());
+		// The body is removed after bodyStayTime seconds, only when removeBody is set.
+		if(removeBody) StartCoroutine(RemoveDeadBody());
 	}
 		
 }

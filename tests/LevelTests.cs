@@ -42,6 +42,7 @@ public class LevelTests : HostTest {
 	public void Kills_and_headshots_complete_the_level_credit_the_reward_and_open_the_next_level() {
 		Host.Start("Scene1");
 		NPCDamage guard = Get<NPCDamage>("Guard1");
+		guard.removeBody = true;
 		Run("send Guard1 ApplyDamage 60");
 		Assert.Equal(40, guard.hitPoints);
 		Assert.Equal(0, Constants.killsInLevl);

@@ -49,6 +49,15 @@ public class MenuTests : HostTest {
 		Assert.Equal(250, Constants.CurrentBalance);
 		Assert.Equal("UNLOCKED", Text("weaponPrice"));
 		Assert.Equal("500", Text("upgradePrice1"));
+		// Saved data without a gun's keys: the gun keeps its own id and name and saves under them.
+		PlayerPrefs.DeleteAll();
+		PlayerPrefs.SetInt("oneTimeOnly", 1);
+		Constants.CurrentBalance = 1000;
+		Host.Start("Weapon_Selection");
+		Run("click ToggleOnSButtonPress 0", "click OnBuyButtonPressed");
+		Assert.Equal("HUNTER", Text("weaponName"));
+		Assert.Equal(1, PlayerPrefs.GetInt("gunStatus1"));
+		Assert.False(PlayerPrefs.HasKey("gunStatus0"));
 	}
 
 	[Fact]
