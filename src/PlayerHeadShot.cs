@@ -16,7 +16,7 @@ public class PlayerHeadShot : MonoBehaviour
 	public GameObject headShot;
 	public Transform headShotSpwan;
 	private float Distance;
-	private GameObject target2 = null;
+	private GameObject bullet = null;
 	private Collider NPC;
 	private bool HeadShotFired = false;
 	private bool HeadShotHit = false;
@@ -39,7 +39,7 @@ public class PlayerHeadShot : MonoBehaviour
 		// time.
 		yield return new WaitForSeconds(3);
 		GunModel.SetActive(false);
-		Destroy(target2);
+		Destroy(bullet);
 		Time.timeScale = 1;
 		HeadShotFired = false;
 		headShotBadge.gameObject.SetActive(false);
@@ -63,8 +63,8 @@ public class PlayerHeadShot : MonoBehaviour
 		// happen only once.
 		oneTime = true;
 		GunModel.SetActive(true);
-		target2 = Instantiate(headShot,headShotSpwan.position,headShotSpwan.rotation) as GameObject;
-		target2.GetComponent<BulletMovement>().setTarget(HitPosition.collider.gameObject);
+		bullet = Instantiate(headShot,headShotSpwan.position,headShotSpwan.rotation) as GameObject;
+		bullet.GetComponent<BulletMovement>().setTarget(HitPosition.collider.gameObject);
 	}
 	// Use this for initialization
 	void Start () 
@@ -78,7 +78,7 @@ public class PlayerHeadShot : MonoBehaviour
 
 		if(HeadShotFired)
 		{
-			Distance = Vector3.Distance(HitPosition.collider.gameObject.transform.position,target2.transform.position);
+			Distance = Vector3.Distance(HitPosition.collider.gameObject.transform.position,bullet.transform.position);
 			if(Distance <0.5f && oneTime)
 			{
 				Time.timeScale = 0.15f;
