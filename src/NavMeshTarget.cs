@@ -24,7 +24,7 @@ public class NavMeshTarget : MonoBehaviour
 	public bool playerFound = false;
 
 	private Vector3 looktAt;
-	private int i = -15;
+	private int sweepStep = -15;
 
 	private LayerMask lm = (1 << 22);
 	private float startTime =0 ;
@@ -79,16 +79,16 @@ public class NavMeshTarget : MonoBehaviour
 					agent.Resume();
 					agent.stoppingDistance = PlayerShootDistance;
 				}
-				// Sweep of the shoot point: i runs from -15 to 15, which is 31 turns of 3 degrees,
-				// or 93 degrees. The -93 turn then returns it to the start of the arc.
-				if(i<16)
+				// Sweep of the shoot point: sweepStep runs from -15 to 15, which is 31 turns of 3
+				// degrees, or 93 degrees. The -93 turn then returns it to the start of the arc.
+				if(sweepStep<16)
 				{
 					ShootPoint.transform.Rotate(new Vector3(0,3,0));
-					i++;
+					sweepStep++;
 				}
 				else
 				{
-					i = -15;
+					sweepStep = -15;
 					ShootPoint.transform.Rotate(new Vector3(0,-93,0));
 				}
 				
