@@ -84,8 +84,7 @@ public class GunSelectionEconomy : MonoBehaviour
 	/// 2 gives 0.5.
 	/// </summary>
 	private void setNegativeUpgradeBarValue(Image bar,float value, float max) {
-		float temp = value-max;
-		bar.fillAmount =  1 - (temp/value);
+		bar.fillAmount =  1 - ((value-max)/value);
 	}
 	
 	/// <summary>
