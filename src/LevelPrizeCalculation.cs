@@ -15,12 +15,12 @@ public class LevelPrizeCalculation : MonoBehaviour {
 		string	killRewardString = (Constants.killsInLevl*Constants.deathReward).ToString() + " $";
 		string targetKillRewardString =(Constants.targetDeathReward*Constants.mainKillsInLevl).ToString () + " $";
 		string headShotRewardString = (Constants.headShotReward*Constants.headShots).ToString () + " $";
-		string totalRewardString = (Constants.killsInLevl*Constants.deathReward + Constants.targetDeathReward*Constants.mainKillsInLevl + Constants.headShotReward*Constants.headShots).ToString() + "$";
+		string totalRewardString = tempTotalReward.ToString() + "$";
 		KillReward.text = killRewardString;
 		targetKillReward.text = targetKillRewardString;
 		headShotReward.text = headShotRewardString;
 		totalReward.text = totalRewardString;
-		float TempReward= tempTotalReward*1.0f;
+		float TempReward= tempTotalReward;
 		Debug.Log ("Total Reward In float:" + TempReward.ToString ());
 		// The balance is credited every time this Start runs, and it is saved straight away.
 		Constants.CurrentBalance += TempReward;
