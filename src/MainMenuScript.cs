@@ -40,8 +40,7 @@ public class MainMenuScript : MonoBehaviour {
 	void Start () {
 		// If the key is missing, it is created as 0 and ratedUS keeps its current value.
 		if(PlayerPrefs.HasKey("RatedUs")){
-			int r = PlayerPrefs.GetInt("RatedUs");
-			if(r==1){
+			if(PlayerPrefs.GetInt("RatedUs")==1){
 				Constants.ratedUS = true;
 			}else{
 				Constants.ratedUS = false; 
